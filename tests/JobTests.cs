@@ -57,12 +57,12 @@ public class JobTests
 	[Fact]
 	public void CrouchSlowsAndStaysUnderTheCeiling()
 	{
-		Frames("Alpha0 Right");
+		Frames("Alpha0 Left");
 		Assert.True(anim.GetBool("Crouch"));
-		Assert.Equal(2.52, Velocity.x, 2);
+		Assert.Equal(-2.52, Velocity.x, 2);
 		Frames("");
 		Assert.False(anim.GetBool("Crouch"));
-		for (int i = 0; i < 16; i++) Frames("Right");
+		for (int i = 0; i < 18; i++) Frames("Right");
 		Frames("Alpha0", "");
 		Assert.True(anim.GetBool("Crouch"));
 	}
