@@ -188,8 +188,8 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float mass = 1;
-		public void AddForce(Vector2 f) { velocity.x += f.x / mass * Time.deltaTime; velocity.y += f.y / mass * Time.deltaTime; }
+		// Mass 1: the force acts over one step.
+		public void AddForce(Vector2 f) { velocity.x += f.x * Time.deltaTime; velocity.y += f.y * Time.deltaTime; }
 	}
 
 	public static class Physics2D
@@ -247,7 +247,7 @@ namespace UnityEngine
 		}
 
 		// Like Unity's console: a script's exception is printed and the frame goes on.
-		public static void Safe(Action a)
+		static void Safe(Action a)
 		{
 			try { a(); }
 			catch (Exception e) { e = e.GetBaseException(); Console.WriteLine(e.GetType().Name + ": " + e.Message); }
