@@ -171,6 +171,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 			UnityEngine.Object effect = Instantiate(dashEffect, transform.position, transform.rotation);
 			UnityEngine.Object effect2 = Instantiate(dashEffect2, transform.position, transform.rotation);
 			Destroy(effect, 3f);
+			Destroy(effect2, 3f);
 			time += Time.deltaTime;
 			yield return 0;
 		}

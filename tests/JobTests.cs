@@ -95,6 +95,8 @@ public class JobTests
 		Frames("Right", "", "Right", "Right");
 		Assert.Equal(7, Velocity.x);
 		Assert.False(PlatformerCharacter2D.isDashing);
+		Idle(150);
+		Assert.Equal(0, Engine.objects.Count(g => g.name.EndsWith("(Clone)")));
 	}
 
 	[Fact]
